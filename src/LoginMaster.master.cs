@@ -1,0 +1,4 @@
+/// <summary>The master page of the login pages.</summary>
+public class LoginMaster : System.Web.UI.MasterPage
+{
+}
