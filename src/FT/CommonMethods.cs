@@ -60,7 +60,7 @@ namespace FT.iNetNet
                 LogWriter.WriteLog("CommonMethods", "UpdatePasswordinWebAdmin", strErrorMsg);
         }
 
-        private static string EscapeSql(string strValue)
+        internal static string EscapeSql(string strValue)
         {
             return strValue.Replace("'", "''");
         }

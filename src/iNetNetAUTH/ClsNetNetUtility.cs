@@ -56,7 +56,7 @@ namespace iNetNetAUTH
                 int nCode = 0;
                 string strErrorMsg = "";
                 DataFetcher dtFetch = new DataFetcher(strOCProfileDBConString);
-                DataTable dt = dtFetch.ExecuteTable("Exec stp_GetLogonResponse '" + strTranReqID.Replace("'", "''") + "'", ref nCode, ref strErrorMsg, 0);
+                DataTable dt = dtFetch.ExecuteTable("Exec stp_GetLogonResponse '" + FT.iNetNet.CommonMethods.EscapeSql(strTranReqID) + "'", ref nCode, ref strErrorMsg, 0);
                 dtFetch.CloseConnection();
                 if (nCode != 0)
                     LogWriter.WriteLog("ClsNetNetUtility", "PollLogonResponse", strErrorMsg);
