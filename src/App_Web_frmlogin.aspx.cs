@@ -214,7 +214,8 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
                 OutErrorMsg = dtLogonResponse.Rows[0]["sLogonMessage"].ToString().Trim();
                 OutClientNameMsg = dtLogonResponse.Rows[0][4].ToString().Trim();
                 OutClientCode = dtLogonResponse.Rows[0][3].ToString().Trim();
-                Out_LastLogonTime = Convert.ToDateTime(dtLogonResponse.Rows[0][6]).ToString("MMM dd yyyy hh:mm tt");
+                if (dtLogonResponse.Rows[0][6] != null && dtLogonResponse.Rows[0][6].ToString().Trim() != "" && dtLogonResponse.Rows[0][6].ToString().Trim() != "0")
+                    Out_LastLogonTime = Convert.ToDateTime(dtLogonResponse.Rows[0][6]).ToString("MMM dd yyyy hh:mm tt");
 
                 //Fill with the code
                 outAlreadyLoginInfo = "";

@@ -76,6 +76,7 @@ public class LoginTests
     public void WebRetailClientLogsInThroughTheOdinServerQueue()
     {
         Assert.Contains(StartPage, new Site().Login("odin/", "ERIN", "Erin1234"));
+        Assert.Contains(StartPage, new Site().Login("odin/", "HENRY", "Henry123")); // no last logon time yet
         Assert.Equal("Incorrect Client ID or Password", Status(new Site().Login("odin/", "ERIN", "Wrong123")));
     }
 
