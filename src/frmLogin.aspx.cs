@@ -200,7 +200,7 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
             bool bloginSuccess = false;
             int nResponse = 0;
             string OutErrorMsg = "";
-            string OutClientNameMsg = "";
+            string OutDaysToExpiry = "";
             string OutClientCode = "";
             string Out_LastLogonTime = "";
             string outExpirringInfo = "";
@@ -212,7 +212,7 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
             {
                 nResponse = Convert.ToInt32(dtLogonResponse.Rows[0][2].ToString());
                 OutErrorMsg = dtLogonResponse.Rows[0]["sLogonMessage"].ToString().Trim();
-                OutClientNameMsg = dtLogonResponse.Rows[0][4].ToString().Trim();
+                OutDaysToExpiry = dtLogonResponse.Rows[0][4].ToString().Trim();
                 OutClientCode = dtLogonResponse.Rows[0][3].ToString().Trim();
                 if (dtLogonResponse.Rows[0][6] != null && dtLogonResponse.Rows[0][6].ToString().Trim() != "" && dtLogonResponse.Rows[0][6].ToString().Trim() != "0")
                     Out_LastLogonTime = Convert.ToDateTime(dtLogonResponse.Rows[0][6]).ToString("MMM dd yyyy hh:mm tt");
@@ -224,9 +224,9 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
 
                 strDayPlural = "";
 
-                if (OutClientNameMsg == "") OutClientNameMsg = "0";
+                if (OutDaysToExpiry == "") OutDaysToExpiry = "0";
 
-                if (Convert.ToInt32(OutClientNameMsg) > 0 && Convert.ToInt32(OutClientNameMsg) < 2)
+                if (Convert.ToInt32(OutDaysToExpiry) > 0 && Convert.ToInt32(OutDaysToExpiry) < 2)
                     strDayPlural = " day.";
                 else
                     strDayPlural = " days.";
@@ -247,7 +247,7 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
                         outAlreadyLoginInfo = "Your account is locked. Please contact broker";
                         break;
                     case (int)eToaLoginResult.ABOUT_TO_EXPIRE_ERROR_CODE:
-                        outAlreadyLoginInfo = "Your password expires in " + OutClientNameMsg + strDayPlural;
+                        outAlreadyLoginInfo = "Your password expires in " + OutDaysToExpiry + strDayPlural;
                         outExpirringInfo = "Y";
                         bloginSuccess = true;
                         break;
@@ -295,12 +295,12 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
                         outAlreadyLoginInfo = "Account disabled due to lapse of account expiry date";
                         break;
                     case (int)eToaLoginResult.PWD_AND_ACCNT_EXPRY_INFO_CODE:
-                        outAlreadyLoginInfo = "Password as well as account expires in " + OutClientNameMsg + strDayPlural;
+                        outAlreadyLoginInfo = "Password as well as account expires in " + OutDaysToExpiry + strDayPlural;
                         outExpirringInfo = "Y";
                         bloginSuccess = true;
                         break;
                     case (int)eToaLoginResult.ONLY_ACCNT_EXPRY_INFO_CODE:
-                        outAlreadyLoginInfo = "Account expires in " + OutClientNameMsg + strDayPlural;
+                        outAlreadyLoginInfo = "Account expires in " + OutDaysToExpiry + strDayPlural;
                         outExpirringInfo = "Y";
                         bloginSuccess = true;
                         break;
@@ -397,8 +397,8 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
             if (nOutCode == 0)
             {
                 int nResponse = Convert.ToInt32(dt.Rows[0][0].ToString());
-                string OutErrorMsg = dt.Rows[0][2].ToString().Trim();
-                string OutClientNameMsg = dt.Rows[0][3].ToString().Trim();
+                string OutDaysToExpiry = dt.Rows[0][2].ToString().Trim();
+                string OutClientId = dt.Rows[0][3].ToString().Trim();
                 string Out_LastLogonTime = "";
                 if (dt.Rows[0][1] != null && dt.Rows[0][1].ToString().Trim() != "" && dt.Rows[0][1].ToString().Trim() != "0")
                 {
@@ -411,9 +411,9 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
                 string outPwdExpInfo = "";
                 string strDayPlural = "";
 
-                if (OutErrorMsg == "") OutErrorMsg = "0";
+                if (OutDaysToExpiry == "") OutDaysToExpiry = "0";
 
-                if (Convert.ToInt32(OutErrorMsg) > 0 && Convert.ToInt32(OutErrorMsg) < 2)
+                if (Convert.ToInt32(OutDaysToExpiry) > 0 && Convert.ToInt32(OutDaysToExpiry) < 2)
                     strDayPlural = " day.";
                 else
                     strDayPlural = " days.";
@@ -435,7 +435,7 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
                         outAlreadyLoginInfo = "Your account is locked. Please contact broker";
                         break;
                     case (int)eToaLoginResult.ABOUT_TO_EXPIRE_ERROR_CODE:
-                        outAlreadyLoginInfo = "Your password expires in " + OutErrorMsg + strDayPlural;
+                        outAlreadyLoginInfo = "Your password expires in " + OutDaysToExpiry + strDayPlural;
                         outExpirringInfo = "Y";
                         bloginSuccess = true;
                         break;
@@ -483,12 +483,12 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
                         outAlreadyLoginInfo = "Account disabled due to lapse of account expiry date";
                         break;
                     case (int)eToaLoginResult.PWD_AND_ACCNT_EXPRY_INFO_CODE:
-                        outAlreadyLoginInfo = "Password as well as account expires in " + OutErrorMsg + strDayPlural;
+                        outAlreadyLoginInfo = "Password as well as account expires in " + OutDaysToExpiry + strDayPlural;
                         outExpirringInfo = "Y";
                         bloginSuccess = true;
                         break;
                     case (int)eToaLoginResult.ONLY_ACCNT_EXPRY_INFO_CODE:
-                        outAlreadyLoginInfo = "Account expires in " + OutErrorMsg + strDayPlural;
+                        outAlreadyLoginInfo = "Account expires in " + OutDaysToExpiry + strDayPlural;
                         outExpirringInfo = "Y";
                         bloginSuccess = true;
                         break;
@@ -512,7 +512,7 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
                     Session["UserID"] = strUserID.Trim();
                     Session["OCSessionId"] = strUserID.Trim();
                     Session["ChkSessionId"] = Session.SessionID;
-                    Session["GroupId"] = OutClientNameMsg.Trim();
+                    Session["GroupId"] = OutClientId.Trim();
                     Session["LastLogonTime"] = Out_LastLogonTime.Trim();
 
                     Session["MODE"] = "WebAdmin";
@@ -520,7 +520,7 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
                     SetOCSessionID();
 
                     if (strNewPassword.Trim() != "")
-                        CommonMethods.UpdatePasswordinWebAdmin(strUserID, OutClientNameMsg, CommonMethods.Encrypting(strNewPassword));
+                        CommonMethods.UpdatePasswordinWebAdmin(strUserID, OutClientId, CommonMethods.Encrypting(strNewPassword));
 
                     string sRedirect = System.Configuration.ConfigurationManager.AppSettings["EndUser_StartPage"].Trim();
                     ClientScript.RegisterClientScriptBlock(t, "Redirect", "<script>window.location.href = '" + sRedirect + "'</script>");
@@ -577,7 +577,7 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
             if (nOutCode == 0)
             {
                 int nResponse = Convert.ToInt32(dt.Rows[0]["Code"].ToString());
-                string OutErrorMsg = dt.Rows[0]["NoOfDaysForPwdExpiry"].ToString().Trim();
+                string OutDaysToExpiry = dt.Rows[0]["NoOfDaysForPwdExpiry"].ToString().Trim();
                 string OutClientId = dt.Rows[0]["GroupId"].ToString().Trim();
                 string Out_LastLogonTime = "";
                 if (dt.Rows[0]["UserLastLogonTime"] != null && dt.Rows[0]["UserLastLogonTime"].ToString().Trim() != "" && dt.Rows[0]["UserLastLogonTime"].ToString().Trim() != "0")
@@ -591,9 +591,9 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
                 string outPwdExpInfo = "";
                 string strDayPlural = "";
 
-                if (OutErrorMsg == "") OutErrorMsg = "0";
+                if (OutDaysToExpiry == "") OutDaysToExpiry = "0";
 
-                if (Convert.ToInt32(OutErrorMsg) > 0 && Convert.ToInt32(OutErrorMsg) < 2)
+                if (Convert.ToInt32(OutDaysToExpiry) > 0 && Convert.ToInt32(OutDaysToExpiry) < 2)
                     strDayPlural = " day.";
                 else
                     strDayPlural = " days.";
@@ -615,7 +615,7 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
                         outAlreadyLoginInfo = "Your account is locked. Please contact broker";
                         break;
                     case (int)eToaLoginResult.ABOUT_TO_EXPIRE_ERROR_CODE:
-                        outAlreadyLoginInfo = "Your password expires in " + OutErrorMsg + strDayPlural;
+                        outAlreadyLoginInfo = "Your password expires in " + OutDaysToExpiry + strDayPlural;
                         outExpirringInfo = "Y";
                         bloginSuccess = true;
                         break;
@@ -663,12 +663,12 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
                         outAlreadyLoginInfo = "Account disabled due to lapse of account expiry date";
                         break;
                     case (int)eToaLoginResult.PWD_AND_ACCNT_EXPRY_INFO_CODE:
-                        outAlreadyLoginInfo = "Password as well as account expires in " + OutErrorMsg + strDayPlural;
+                        outAlreadyLoginInfo = "Password as well as account expires in " + OutDaysToExpiry + strDayPlural;
                         outExpirringInfo = "Y";
                         bloginSuccess = true;
                         break;
                     case (int)eToaLoginResult.ONLY_ACCNT_EXPRY_INFO_CODE:
-                        outAlreadyLoginInfo = "Account expires in " + OutErrorMsg + strDayPlural;
+                        outAlreadyLoginInfo = "Account expires in " + OutDaysToExpiry + strDayPlural;
                         outExpirringInfo = "Y";
                         bloginSuccess = true;
                         break;
