@@ -107,11 +107,10 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
                     String strOutErrorMsg = "";
 
                     DataFetcher dtFetch1 = new DataFetcher(CommonMethods.SetUserInfo(strUserID.ToString()).OCProfileDBConString.ToString());
-                    DataTable dt1 = new DataTable();
                     strSql = "Exec stp_CheckUserCategory '" + EscapeSql(strUserID.Trim()) + "' ";
-                    object o3 = dtFetch1.ExecuteScalar(strSql, ref iCode, ref strOutErrorMsg);
+                    object objCategory = dtFetch1.ExecuteScalar(strSql, ref iCode, ref strOutErrorMsg);
                     if (iCode == 0)
-                        nCategory = Convert.ToInt32(o3.ToString());
+                        nCategory = Convert.ToInt32(objCategory.ToString());
                     else
                     {
                         LogWriter.WriteLog("EndUser/frmLogin.aspx", "btnLogin_Click", strOutErrorMsg);
@@ -391,7 +390,6 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
             }
 
             String strSql = "Exec stp_AuthenticateRetailUser '" + EscapeSql(strUserID.Trim()) + "','" + EscapeSql(strPwd) + "','" + EscapeSql(strNewPwd) + "' ";
-            dt = new DataTable();
             dt = dtFetch.ExecuteTable(strSql, ref nOutCode, ref strErrorMsg, 0);
 
             if (nOutCode == 0)
@@ -571,7 +569,6 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
             }
 
             String strSql = "Exec stp_AuthenticateWebAdminUser '" + EscapeSql(strUserID.Trim()) + "','" + EscapeSql(strPwd) + "','" + EscapeSql(strNewPwd) + "','4','','',0 ";
-            dt = new DataTable();
             dt = dtFetch.ExecuteTable(strSql, ref nOutCode, ref strErrorMsg, 0);
 
             if (nOutCode == 0)
@@ -834,9 +831,9 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
 
             DataFetcher dtFetch1 = new DataFetcher(CommonMethods.SetUserInfo(strUserID.Trim()).WEBADMINConString);
             string strSql = "Exec stp_CheckAdminUser '" + EscapeSql(strUserID.Trim()) + "'";
-            object o3 = dtFetch1.ExecuteScalar(strSql, ref nOutCode, ref strOutErrorMsg);
+            object objCategory = dtFetch1.ExecuteScalar(strSql, ref nOutCode, ref strOutErrorMsg);
             if (nOutCode == 0)
-                nCategory = Convert.ToInt32(o3.ToString());
+                nCategory = Convert.ToInt32(objCategory.ToString());
             else
             {
                 LogWriter.WriteLog("EndUser/frmLogin.aspx", "CheckAdminUser", strOutErrorMsg);
