@@ -209,7 +209,7 @@ public partial class UserLogin : FT.EndUserDetails.BasePage
 
             if (dtLogonResponse.Rows.Count > 0)
             {
-                nResponse = Convert.ToInt32(dtLogonResponse.Rows[0][2].ToString());
+                nResponse = Convert.ToInt32(dtLogonResponse.Rows[0]["nLogonStatusCode"].ToString());
                 OutErrorMsg = dtLogonResponse.Rows[0]["sLogonMessage"].ToString().Trim();
                 OutDaysToExpiry = dtLogonResponse.Rows[0][4].ToString().Trim();
                 OutClientCode = dtLogonResponse.Rows[0][3].ToString().Trim();
